@@ -1,0 +1,9 @@
+namespace Shell.NET.DumpFile
+{
+    /// <summary>
+    /// An empty class with no members, declared in the DumpFile namespace.
+    /// </summary>
+    class NamespaceDoc
+    {
+    }
+}

@@ -105,7 +105,10 @@ namespace Shell.NET.DumpFile
                 new DirectoryScanner (m_opttail);
             foreach (string filename in vscanner.FileNames)
             {
-                ShowBinary(FileLib.OpenBinaryFileForRead(filename));
+                using ( Stream vstream = FileLib.OpenBinaryFileForRead(filename) )
+                {
+                    ShowBinary(vstream);
+                }
             }
             return 0;
         }

@@ -56,6 +56,8 @@ namespace Shell.NET.DumpFile.Tests
             Assert.EndsWith(" 0E 0F 10 11 12 13 14 15 16 17 ", vlines[0]);
             Assert.Equal(new[] { "00000018 18 19 ", "" }, vlines[1..]);
             Assert.Equal(vlines, Run("-h", vfile));
+            // The dumped file is closed again, so it may be opened unshared.
+            File.Open(vfile, FileMode.Open, FileAccess.Read, FileShare.None).Dispose();
         }
 
         [Fact]

@@ -55,11 +55,10 @@ namespace Shell.NET.DumpFile
         protected override string[] UsageLines {
             get
             {
-                string[] vStrings = new string[]
+                return new string[]
                     {
                         "usage: DumpFile [options] filepattern+"
                     };
-                return vStrings;
             }
         }
         protected override bool AdjustCmdLineOptions()

@@ -120,8 +120,8 @@ namespace Shell.NET.DumpFile
 
             stream.Seek(m_offset, SeekOrigin.Begin);
 
-            int v;
-            while ( (v=stream.ReadByte()) != -1 )
+            int vbyte;
+            while ( (vbyte=stream.ReadByte()) != -1 )
             {
                 if ( vlength == 0 )
                 {
@@ -138,7 +138,7 @@ namespace Shell.NET.DumpFile
                     StdOut.SetColor();
                     vlength = soffset.Length + 1;
                 }
-                string name = GetChar(v);
+                string name = GetChar(vbyte);
                 StdOut.SetForeground(ConsoleColor.White);
                 StdOut.Write("{0} ", name);
                 StdOut.SetColor();
